@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class ToggleGameObjectButton : BasicButtonFunctionality {
+
+	[SerializeField]
+	private GameObject toToggleGameObject;
+	protected bool toggle = false;
+	
+	public override void Click ()
+	{
+        base.Click();
+	}
+}
