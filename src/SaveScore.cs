@@ -53,7 +53,8 @@ private PopUpState thePopUpState = PopUpState.NoPopUp;
 	public enum PopUpState
 	{
 		ShowingPopUp,
-		NoPopUp
+		NoPopUp,
+		Maximized
 	}
 
 	/// <summary>
@@ -144,12 +145,11 @@ private PopUpState thePopUpState = PopUpState.NoPopUp;
 	}
 
 	/// <summary>
-	/// Changes only the field; the new count is not written to PlayerPrefs until the
-	/// Bought_SkipLevel setter runs.
+	/// Goes through the Bought_SkipLevel setter, so the new count is written at once.
 	/// </summary>
 	public void AddSkip(int Amount)
 	{
-		bought_SkipLevel += Amount;
+		Bought_SkipLevel += Amount;
 	}
 
 	/// <summary>
@@ -201,8 +201,8 @@ private PopUpState thePopUpState = PopUpState.NoPopUp;
 		
 		TotalCarCrash = PlayerPrefs.GetInt("TotalCarCrash");
 
-		// A missing key gives 0 skips here, while the field default is 1.
-		bought_SkipLevel = PlayerPrefs.GetInt("Bought_SkipLevel");
+		// A missing key gives the 1 skip that a new game starts with.
+		bought_SkipLevel = PlayerPrefs.GetInt("Bought_SkipLevel", 1);
 		
 		
 		if(PlayerPrefs.HasKey("HighQualityCars"))
@@ -243,8 +243,7 @@ private PopUpState thePopUpState = PopUpState.NoPopUp;
 	}
 	
 	/// <summary>
-	/// Restores in-memory defaults only; nothing is written except TotalSkipLevelUsed, which is set
-	/// through its setter.
+	/// Restores in-memory defaults only; nothing is written.
 	/// </summary>
 	private void reset_variables(){
 		Debug.Log ("RESETTING VARS");
@@ -274,7 +273,7 @@ private PopUpState thePopUpState = PopUpState.NoPopUp;
 		TotalStarsCollected = 0;
 		TutorialFinished = false;
 		FirstSpend = false;
-		TotalSkipLevelUsed = 0;
+		totalSkipLevelUsed = 0;
 		TotalCarCrash = 0;
 		
 		PlayArea = 0;
@@ -310,9 +309,9 @@ private PopUpState thePopUpState = PopUpState.NoPopUp;
 		
 		PlayerPrefs.SetInt("TotalCarCrash", TotalCarCrash);
 		
-		// This key differs from the "TotalSkipLevelUsed" key that the setter writes and Load_Game
-		// reads.
-		PlayerPrefs.SetInt("TotalUsedLevelSkip", TotalSkipLevelUsed);
+		PlayerPrefs.SetInt("TotalSkipLevelUsed", TotalSkipLevelUsed);
+
+		PlayerPrefs.SetInt("Bought_SkipLevel", Bought_SkipLevel);
 		
 		PlayerPrefs.SetInt("LastDayOfSpin", DateTime.Now.DayOfYear);
 		
