@@ -391,46 +391,96 @@ public class CarCustomization : ScriptableObject {
     
     string GetLicensePlateSaveString() {
         StringBuilder licenceString = new StringBuilder();
+        licenceString.Append(currentLicensePlateText);
         return licenceString.ToString();
     }
     
     string GetPaintSaveString() {
         StringBuilder paintString = new StringBuilder();
+        paintString.Append(System.Array.IndexOf(carPaints, CurrentCarPaint));
         return paintString.ToString();
     }
     
     string GetDecalSaveString() {
         StringBuilder decalString = new StringBuilder();
+        decalString.Append(System.Array.IndexOf(decals, CurrentDecal));
         return decalString.ToString();
     }
     
     string GetRoofAccesorySaveString() {
         StringBuilder roofAccesoryString = new StringBuilder();
+        roofAccesoryString.Append(System.Array.IndexOf(roofAccesories, CurrentRoofAccesory));
         return roofAccesoryString.ToString();
     }
     
     string GetWheelSaveString() {
         StringBuilder wheelString = new StringBuilder();
+        wheelString.Append(System.Array.IndexOf(wheels, CurrentWheel));
         return wheelString.ToString();
     }
     
     string GetWheelColorSaveString() {
         StringBuilder wheelColorString = new StringBuilder();
+        wheelColorString.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "{0},{1},{2},{3}",
+                                      CurrentWheelColor.r, CurrentWheelColor.g, CurrentWheelColor.b, CurrentWheelColor.a);
         return wheelColorString.ToString();
     }
     
     string GetGlassSaveString() {
         StringBuilder glassString = new StringBuilder();
+        glassString.Append(System.Array.IndexOf(glasses, CurrentGlass));
         return glassString.ToString();
     }
     
     string GetNeonSaveString() {
         StringBuilder neonString = new StringBuilder();
+        neonString.Append(System.Array.IndexOf(neons, CurrentNeon));
         return neonString.ToString();
     }
     
+    /// <summary>
+    /// Reads a GetSaveString string back onto the spawned car; glass and neon are only recorded,
+    /// as CustomizeCar does not apply them either.
+    /// </summary>
     public void SetDataAccordingToSaveString(string saveString) {
-        
+        foreach (string _section in saveString.Split('|')) {
+            string[] _pair = _section.Split(new char[] { ':' }, 2);
+            switch (_pair[0]) {
+                case "LicensePlate":
+                    CustomizeLicensePlate(false, _pair[1]);
+                    break;
+                case "Paint":
+                    CustomizePaint(false, int.Parse(_pair[1]));
+                    break;
+                case "Decal":
+                    CustomizeDecal(false, int.Parse(_pair[1]));
+                    break;
+                case "RoofAccesory":
+                    CustomizeRoofAccesory(false, int.Parse(_pair[1]));
+                    break;
+                case "Wheel":
+                    CustomizeWheels(false, int.Parse(_pair[1]));
+                    break;
+                case "WheelColor":
+                    string[] _rgba = _pair[1].Split(',');
+                    System.Globalization.CultureInfo _invariant = System.Globalization.CultureInfo.InvariantCulture;
+                    CustomizeColorWheels(false, new Color(float.Parse(_rgba[0], _invariant), float.Parse(_rgba[1], _invariant),
+                                                          float.Parse(_rgba[2], _invariant), float.Parse(_rgba[3], _invariant)));
+                    break;
+                case "Glass":
+                    int _glass = int.Parse(_pair[1]);
+                    if (_glass >= 0 && _glass < GlassesLength) {
+                        CurrentGlass = glasses[_glass];
+                    }
+                    break;
+                case "Neon":
+                    int _neon = int.Parse(_pair[1]);
+                    if (_neon >= 0 && _neon < NeonsLength) {
+                        CurrentNeon = neons[_neon];
+                    }
+                    break;
+            }
+        }
     }
     
     [System.Serializable]

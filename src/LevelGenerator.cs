@@ -508,6 +508,11 @@ public class LevelGenerator : MonoBehaviour {
 
 	void OnDrawGizmos()
 	{
+		if (!CreateLevelsNOW) return;
+		CreateLevelsNOW = false;
+		if (resetAll) Reset(); else GetParents();
+		Generate();
+		SetObjectsInactive();
     }
 
     private void SetObjectsInactive()

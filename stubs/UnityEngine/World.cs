@@ -166,6 +166,28 @@ namespace UnityEngine
 			return condition();
 		}
 
+		/// <summary>
+		/// The editor's scene view repainting in edit mode: OnDrawGizmos on the enabled scripts of
+		/// every active object. Objects made meanwhile are not woken, as in edit mode.
+		/// </summary>
+		public static void DrawGizmos()
+		{
+			suspendWake++;
+			try
+			{
+				foreach (GameObject go in Objects())
+				{
+					if (!go.activeInHierarchy) continue;
+					foreach (Component c in go.components.ToArray())
+					{
+						MonoBehaviour mb = c as MonoBehaviour;
+						if (mb != null && mb.enabled && !mb.destroyed) Call(mb, "OnDrawGizmos", null, false);
+					}
+				}
+			}
+			finally { suspendWake--; }
+		}
+
 		static List<MonoBehaviour> Live()
 		{
 			List<MonoBehaviour> list = new List<MonoBehaviour>();
