@@ -284,7 +284,7 @@ public class GamePopUpScript : MonoBehaviour {
 
 	void Update() {
 
-		// Clicks and the score tally run only while SaveScore reports NoPopUp.
+		// Clicks run only while SaveScore reports NoPopUp; the score tally runs in any state.
 		if(Singleton<SaveScore>.Instance.ThePopUpState == SaveScore.PopUpState.NoPopUp){
 			// Check Button Presses
 			Camera UICam = GameObject.Find("UICamera").camera;
@@ -354,6 +354,7 @@ public class GamePopUpScript : MonoBehaviour {
 					ToggleMusic();
 				}
 			}
+		}
 
 
 
@@ -449,7 +450,6 @@ public class GamePopUpScript : MonoBehaviour {
 				default:
 					break;
 			}
-		}
 	}
 
 	/// <summary>

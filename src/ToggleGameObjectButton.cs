@@ -9,5 +9,6 @@ public class ToggleGameObjectButton : BasicButtonFunctionality {
 	public override void Click ()
 	{
         base.Click();
+		toToggleGameObject.SetActive(toggle = !toggle);
 	}
 }

@@ -118,12 +118,11 @@ public class menu_script : MonoBehaviour
 			if (hit.transform.name == "Like_btn")
 			{
 				Singleton<AudioManager>.Instance.PlayClickSound();
-				// The page opens on every press, but the 100 reward is given only once. GetInt
-				// returns 0 when the key is absent.
+				// The page opens on every press, but the 100 reward is given only once.
 				Application.OpenURL ("https://www.facebook.com/ExampleGameStudio");
-				if (PlayerPrefs.GetInt ("LikedOnFacebook") == 0)
+				if (!Singleton<SaveScore>.Instance.LikedOnFaceBook)
 				{
-					PlayerPrefs.SetInt ("LikedOnFacebook", 1);
+					Singleton<SaveScore>.Instance.LikedOnFaceBook = true;
 					Singleton<SaveScore>.Instance.AddMoney (100);
 				}
 			}
