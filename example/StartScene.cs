@@ -19,12 +19,14 @@ public static class StartScene
 	}
 
 	/// <summary>
-	/// The object named MainManager, carrying MainManager and SuperSonicBehaviour.
+	/// The object named MainManager, carrying MainManager and SuperSonicBehaviour, and the object
+	/// named UnibillManager, whose Start loads the purchase inventory.
 	/// </summary>
 	public static void Build()
 	{
 		GameObject main = new GameObject("MainManager");
 		MainManager manager = main.AddComponent<MainManager>();
 		manager.TheSuperSonicBehaviour = main.AddComponent<SuperSonicBehaviour>();
+		new GameObject("UnibillManager").AddComponent<UnibillManager>();
 	}
 }

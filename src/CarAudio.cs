@@ -162,7 +162,7 @@ public class CarAudio : MonoBehaviour
 		}
 		else if(ThrottleSource != null)
 		{
-			ThrottleSource.volume = 0;
+			ThrottleSource.volume = BrakeSource.volume = skidSource.volume = 0;
 		}
 		
 	}

@@ -40,7 +40,7 @@ public class UnibillManager : Singleton<UnibillManager> {
 		Singleton<AudioManager>.Instance.PlayBuySound();
 
 
-		if(e.PurchasedItem.name.Contains("pack_1"))
+		if(e.PurchasedItem.name.Contains("pack_1") && !e.PurchasedItem.name.Contains("pack_10"))
 		{
 			Singleton<SaveScore>.Instance.AddMoney(20000);
 		}
@@ -112,7 +112,7 @@ public class UnibillManager : Singleton<UnibillManager> {
 		if (number >= 0 && number < items.Length) {
 			Unibiller.initiatePurchase(items[number], string.Empty);	
 		} else {
-			Debug.LogWarning("The item array doesnt have any items with index " + (number - 1));
+			Debug.LogWarning("The item array doesnt have any items with index " + number);
 		}
 	}
 }

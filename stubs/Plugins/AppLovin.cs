@@ -13,12 +13,19 @@ public static class AppLovin
 	/// </summary>
 	public static int ShownCount { get; private set; }
 
+	/// <summary>
+	/// Set by the host: the network has no ad to give, so a preload fails and the listener is told
+	/// LOADINTERFAILED.
+	/// </summary>
+	public static bool NoFill;
+
 	internal static void Clear()
 	{
 		listener = string.Empty;
 		preloaded = false;
 		showing = false;
 		ShownCount = 0;
+		NoFill = false;
 	}
 
 	public static void InitializeSdk() { Debug.Log("AppLovin: SDK initialized"); }
@@ -32,10 +39,16 @@ public static class AppLovin
 	}
 
 	/// <summary>
-	/// Keeps a blank interstitial and tells the listener it loaded.
+	/// Keeps a blank interstitial and tells the listener it loaded (unless NoFill is set).
 	/// </summary>
 	public static void PreloadInterstitial()
 	{
+		if (NoFill)
+		{
+			Debug.Log("AppLovin: no interstitial to preload");
+			Send("LOADINTERFAILED");
+			return;
+		}
 		preloaded = true;
 		Debug.Log("AppLovin: interstitial preloaded");
 		Send("LOADEDINTER");
