@@ -91,11 +91,6 @@ public class AdsTests : EngineTest
 	[Fact]
 	public void TheHouseBannerLoadsAndItsLinkOpens()
 	{
-		// The proxy setting sends HouseAd's fixed host to the stand-in on loopback. HttpClient reads
-		// it once per process, so it is set before the first request.
-		string proxy = HouseAdServer.Start();
-		Environment.SetEnvironmentVariable("http_proxy", proxy);
-		Environment.SetEnvironmentVariable("HTTP_PROXY", proxy);
 		StartGame();
 		World.LoadScene(Constants.GAME_LEVEL_1_SCENE_NUMBER);
 		Material material = new Material(Shader.Find("Unlit/Transparent Colored"));

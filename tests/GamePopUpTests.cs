@@ -1,6 +1,3 @@
-using System;
-using System.Net;
-using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
@@ -12,20 +9,6 @@ public class GamePopUpTests : UiTest
 	GameObject question;
 	UILabel question1, question2;
 	Rigidbody car;
-
-	/// <summary>
-	/// HouseAd.StartAds asks a fixed ad host: its request goes to a loopback port that nothing
-	/// listens on, so it fails at once and reaches no network.
-	/// </summary>
-	static GamePopUpTests()
-	{
-		if (Environment.GetEnvironmentVariable("http_proxy") != null) return;
-		TcpListener unused = new TcpListener(IPAddress.Loopback, 0);
-		unused.Start();
-		int port = ((IPEndPoint)unused.LocalEndpoint).Port;
-		unused.Stop();
-		Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + port);
-	}
 
 	GameObject ScreenAt(int i) { return GetField<GameObject>(popup, Screens[i]); }
 
