@@ -62,6 +62,7 @@ public class TrafficCar : MonoBehaviour
 		startWayPoint = _startWayPoint;
 		targetWayPoint = _startWayPoint;
 		laneSize = _laneSize;
+		alreadyGotNewLine = false;
 		GetNewLine (true);
 	}
 	
@@ -91,7 +92,7 @@ public class TrafficCar : MonoBehaviour
 	/// </summary>
 	private void Move()
 	{
-		// Cleared only here, so GetNewLine can run at most once per Move step.
+		// Cleared here and in Initialize, so GetNewLine can run at most once per Move step.
 		alreadyGotNewLine = false;
 		// Position is a time-based lerp from startPosition. With speed 10 and a journey of 20, one
 		// second in gives t = 0.5. Lerp clamps t at 1, so the car rests on the target until

@@ -88,7 +88,8 @@ public class TrafficManager : MonoBehaviour
 		for (int i = counter; i >= 0; i--)
 		{
 			TrafficCar tempCar = allTrafficCars [i];
-			tempCar.CarUpdate ();
+			if (CheckIfCarMustBeRemoved (tempCar)) RemoveCar (tempCar);
+			else tempCar.CarUpdate ();
 		}
 		SpawnNewCars ();
 	}
