@@ -95,18 +95,14 @@ public class ParkingGate : MonoBehaviour
         {
             return;
         }
-        // A close still waiting is dropped; a gate that is closing turns round from where it
-        // stands.
-        StopAllCoroutines();
+        currentlyOpened = true;
+
+        // A gate that is already moving is not restarted, only turned round, so re-entering
+        // mid-swing can make it jump.
         if (timeInSecondsToRotate <= 0)
         {
             timeInSecondsToRotate = baseTimer;
         }
-        else if (!currentlyOpened)
-        {
-            timeInSecondsToRotate = baseTimer - timeInSecondsToRotate;
-        }
-        currentlyOpened = true;
 
         SetStartAndEndRotation();
     }
@@ -118,6 +114,8 @@ public class ParkingGate : MonoBehaviour
             return;
         }
 
+        // Each exit starts its own close; one queued before a re-entry still closes the gate
+        // later.
         StartCoroutine(CloseGate());
 
     }

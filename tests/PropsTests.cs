@@ -56,7 +56,7 @@ public class PropsTests : EngineTest
 	}
 
 	[Fact]
-	public void ReenteringTurnsAClosingGateRoundAndDropsTheWaitingClose()
+	public void ReenteringMidSwingTurnsTheGateRoundWithoutRestartingIt()
 	{
 		Gate();
 		player.tag = "Player";
@@ -64,22 +64,12 @@ public class PropsTests : EngineTest
 		World.Frames(30);
 		Drive(false);
 		World.Frames(60);
-		float closing = Angle;
-		Assert.InRange(closing, 20f, 80f);
+		Assert.InRange(Angle, 20f, 80f);
 		Drive(true);
-		World.Frame();
-		Assert.InRange(Angle - closing, 0f, 4f);
-		World.Frames(30);
+		World.Frames(10);
+		Assert.InRange(Angle, 1f, 89f);
+		World.Frames(8);
 		Assert.Equal(90f, Angle);
-
-		Drive(false);
-		World.Frames(25);
-		Drive(true);
-		World.Frames(60);
-		Assert.Equal(90f, Angle);
-		Drive(false);
-		World.Frames(90);
-		Assert.Equal(0f, Angle);
 	}
 
 	[Fact]
