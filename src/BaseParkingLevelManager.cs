@@ -299,7 +299,7 @@ public class BaseParkingLevelManager : MonoBehaviour
 				TimesParked++;
 				countDownTimer = baseCountDownTimer;
 				timeLabel.text = string.Empty;
-				currentLevelState = LevelState.InGame;
+				if(currentLevelState == LevelState.ShowingCountDown) currentLevelState = LevelState.InGame;
 			}
 
 			break;

@@ -53,6 +53,7 @@ public class MainCarScript : MonoBehaviour
 
 
         carRigidBody = UtilityFunctions.GetSafeComponent<Rigidbody>(myCar);
+        carJoint = myCar.transform.Find("Joint");
 
         GameObject theUIRoot = UtilityFunctions.SecureGameObjectFind("UI Root");
 

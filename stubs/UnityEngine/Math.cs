@@ -126,6 +126,8 @@ namespace UnityEngine
 			a = a % 360f;
 			if (a < 0f) a += 360f;
 			if (a >= 360f) a -= 360f;
+			// A hair (0.0001 radian) short of a full turn reads back as that small negative angle.
+			if (a > 360f - 0.0001f * Mathf.Rad2Deg) a -= 360f;
 			return a;
 		}
 

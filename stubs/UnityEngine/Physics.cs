@@ -282,11 +282,14 @@ namespace UnityEngine
 				if (now.Contains(key)) continue;
 				Collider[] pair = touchingPairs[key];
 				touchingPairs.Remove(key);
-				if (pair[0].destroyed || pair[1].destroyed) continue;
+				// A collider destroyed, deactivated or disabled while touching sends no exit.
+				if (pair[0].destroyed || pair[1].destroyed || !Touchable(pair[0]) || !Touchable(pair[1])) continue;
 				Send(pair[0], pair[1], pair[0].isTrigger || pair[1].isTrigger ? "OnTriggerExit" : "OnCollisionExit");
 			}
 			touching = now;
 		}
+
+		static bool Touchable(Collider c) { return c.enabled && c.gameObject.activeInHierarchy; }
 
 		static void Send(Collider a, Collider b, string message)
 		{

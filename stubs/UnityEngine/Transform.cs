@@ -1,6 +1,7 @@
 // Stand-in for Unity's Transform: parent and children, local and world position and rotation
 // (world values composed from the parents' position and rotation; scale is kept but not composed),
-// Euler angles read back in 0..360. Not the real engine.
+// Euler angles read back in 0..360 (a hair short of 360 reads as a small negative angle). Not the
+// real engine.
 using System.Collections;
 using System.Collections.Generic;
 
