@@ -7,13 +7,6 @@ using Xunit;
 
 public class LevelTests : EngineTest
 {
-	static LevelTests()
-	{
-		// The house banner's request (after the finish view) fails locally instead of leaving.
-		Environment.SetEnvironmentVariable("HTTP_PROXY", "http://127.0.0.1:9");
-		Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:9");
-	}
-
 	int level = 5;
 	float[] spotZ = { 0, 15, 30 };
 	Action extra;
