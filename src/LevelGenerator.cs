@@ -138,7 +138,7 @@ public class LevelGenerator : MonoBehaviour {
 						break;
 
 					case GeneralBehavior.Hook_On_Trailer:
-						if(possibleSpots.Count <= 0)
+						if(possibleTrailerSpots.Count <= 0)
 						{
 							Debug.LogError("You didnt make any trailer spots. Trailer Spots are tagged with the 'TrailerSpot' Tag.");
 						}
@@ -161,7 +161,7 @@ public class LevelGenerator : MonoBehaviour {
                         break;
 
 					case GeneralBehavior.Hook_Off_Trailer:
-                        if(possibleSpots.Count <= 0) Debug.LogError("You didnt make any trailer spots. Trailer Spots are tagged with the 'TrailerSpot' Tag.");
+                        if(possibleTrailerSpots.Count <= 0) Debug.LogError("You didnt make any trailer spots. Trailer Spots are tagged with the 'TrailerSpot' Tag.");
 
                         ParkingSpot foundTrailer = null;
 						for(int t = levelPhase - 1; t >= 0; t--)

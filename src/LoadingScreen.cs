@@ -14,7 +14,7 @@ public class LoadingScreen : Singleton<LoadingScreen>
 	public void CloseForLoadingNewScene()
 	{
 		SaveScore theSaveScore = Singleton<SaveScore>.Instance;
-		theSaveScore.PreviousScene = theSaveScore.CurrentScene;
+		theSaveScore.PreviousScene = Application.loadedLevel;
 		theSaveScore.CurrentScene = theSaveScore.NextScene;
 		Application.LoadLevel(theSaveScore.NextScene);
 	}

@@ -78,7 +78,7 @@ public class TrafficCar : MonoBehaviour
 			if (timeTillNextRayCast <= 0)
 			{
 				timeTillNextRayCast = baseTimetillNextRaycast;
-				CheckForObstacles();
+				CheckForModifier();
 			}
 		}
 		if (move)

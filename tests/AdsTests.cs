@@ -45,7 +45,7 @@ public class AdsTests : EngineTest
 	}
 
 	[Fact]
-	public void AdMobTakesOverWhenAppLovinHasNoAd()
+	public void AdMobTakesOverWhenAppLovinHasNoAdUnlessAdsWereBought()
 	{
 		AppLovin.NoFill = true;
 		StartGame();
@@ -53,6 +53,14 @@ public class AdsTests : EngineTest
 		Singleton<MainManager>.Instance.ShowAd();
 		Assert.Equal(2, AdmobAd.Instance().InterstitialsShown);
 		Assert.Equal(0, AppLovin.ShownCount);
+
+		// The save holds the bought DisableAds when the next start's preload fails.
+		Unibiller.CompletePurchaseForTest(Unibiller.AllPurchasableItems[6]);
+		World.Reset();
+		AppLovin.NoFill = true;
+		StartGame();
+		Assert.Contains("failed!", UnityEngine.Debug.Messages);
+		Assert.Equal(0, AdmobAd.Instance().InterstitialsShown);
 	}
 
 	[Fact]

@@ -147,8 +147,10 @@ public class LevelGeneratorTests : EngineTest
 	[Fact]
 	public void HookOffWithoutHookOnParksAndNoCoinSpotsGiveNoStars()
 	{
+		const string noTrailerSpots = "Error: You didnt make any trailer spots. Trailer Spots are tagged with the 'TrailerSpot' Tag.";
 		Scene(3, 10, 0, "Hook_Off_Trailer", "Park");
 		TruckParking manager = Create(49);
+		Assert.DoesNotContain(noTrailerSpots, Debug.Messages);
 		ParkingSpot spot = manager.LevelArray[49].TheParkingSpots[0];
 		Assert.Equal(ParkingSpot.behaviourObject.None, spot.BehaviourInteractiveObject);
 		Assert.Contains(spot.TheParkingSpot.transform.position, spots);
@@ -157,6 +159,16 @@ public class LevelGeneratorTests : EngineTest
 		Assert.Null(manager.LevelArray[49].Stars);
 		Assert.Null(manager.transform.Find("LevelObjects/LevelObjects_49/Stars_49"));
 		Assert.NotNull(manager.transform.Find("LevelObjects/LevelObjects_49/Obstacles_49"));
+
+		// Without any TrailerSpot, both trailer behaviours say so.
+		foreach (GameObject trailer in GameObject.FindGameObjectsWithTag("TrailerSpot")) trailer.tag = "Untagged";
+		Create(49);
+		Assert.Contains(noTrailerSpots, Debug.Messages);
+		Debug.Messages.Clear();
+		Behaviours("Hook_On_Trailer");
+		SetField(generator, "CreateLevelsNOW", true);
+		World.DrawGizmos();
+		Assert.Contains(noTrailerSpots, Debug.Messages);
 	}
 
 	[Fact]

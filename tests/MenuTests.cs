@@ -205,6 +205,7 @@ public class MenuTests : UiTest
 		Assert.StartsWith("market://", World.LastURL);
 		Click("Shop_btn");
 		Assert.Equal(Constants.SHOP_SCENE_NUMBER, Application.loadedLevel);
+		Assert.Equal(Constants.MENU_SCREEN_SCENE_NUMBER, Singleton<SaveScore>.Instance.PreviousScene);
 	}
 
 	[Fact]

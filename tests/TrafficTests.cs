@@ -28,6 +28,11 @@ public class TrafficTests : EngineTest
 				if (spawnAnywhere || road.Count == 1) ways.WaypointList.Add(w);
 			}
 			TrafficCar car = new GameObject("Car").AddComponent<TrafficCar>();
+			// Its own box on a blocking layer, up to the height its ray starts at.
+			car.gameObject.layer = 9;
+			BoxCollider body = car.gameObject.AddComponent<BoxCollider>();
+			body.center = new Vector3(0, 0.5f, 0);
+			body.size = new Vector3(2, 1, 4);
 			SetField(car, "movementSpeed", speed);
 			SetField(car, "rotationSpeed", 50f);
 			SetField(car, "hornSound", AudioClip.Create("horn", 44100, 1, 44100, false));
@@ -62,13 +67,13 @@ public class TrafficTests : EngineTest
 	static bool Moving(TrafficCar car) { return GetField<bool>(car, "move"); }
 	static float Dist(Component a, Component b) { return Vector3.Distance(a.transform.position, b.transform.position); }
 
-	// A wide box across the road ahead of the first waypoint.
-	static GameObject Wall(int layer)
+	// A thin wide box across the road from z on, which a car at speed 10 sees one check ahead.
+	static GameObject Wall(int layer, float z)
 	{
 		GameObject wall = new GameObject("Wall");
 		wall.layer = layer;
-		wall.transform.position = new Vector3(10, 1, 72);
-		wall.AddComponent<BoxCollider>().size = new Vector3(60, 4, 40);
+		wall.transform.position = new Vector3(10, 1, z + 1);
+		wall.AddComponent<BoxCollider>().size = new Vector3(60, 4, 2);
 		return wall;
 	}
 
@@ -121,11 +126,11 @@ public class TrafficTests : EngineTest
 		Scene(1, 1, 1000, 10, false, 50, 100, 150);
 		World.Frame();
 		TrafficCar car = Cars()[0];
-		GameObject wall = Wall(0);
+		// The first check passes a wall on layer 0; the second stops at one on layer 14.
+		Wall(0, 62);
+		GameObject wall = Wall(14, 72);
 		World.Frames(60);
 		Assert.True(Moving(car));
-
-		wall.layer = 14;
 		Assert.True(World.RunUntil(delegate { return !Moving(car); }, 60));
 		Vector3 stopped = car.transform.position;
 		World.Frames(60);
@@ -148,12 +153,12 @@ public class TrafficTests : EngineTest
 		World.Frame();
 		TrafficCar car = Cars()[0];
 		int lane = GetField<int>(car, "currentLane");
-		car.CheckForModifier();
+		World.Frames(30);
+		Assert.True(Moving(car));
 		Assert.Equal(lane, GetField<int>(car, "currentLane"));
 
-		GameObject wall = Wall(9);
-		car.CheckForModifier();
-		Assert.False(Moving(car));
+		GameObject wall = Wall(9, 62);
+		Assert.True(World.RunUntil(delegate { return !Moving(car); }, 60));
 		lane = 3 - lane;
 		Assert.Equal(lane, GetField<int>(car, "currentLane"));
 		wall.SetActive(false);

@@ -1,5 +1,6 @@
 // Stand-in for the AppLovin ad SDK: it serves a blank interstitial and fetches nothing. Its events
-// reach the listener object by SendMessage("onAppLovinEventReceived", event). Not the real SDK.
+// reach the listener object by SendMessage("onAppLovinEventReceived", event) at the end of the
+// frame, never inside the call that raised them. Not the real SDK.
 using UnityEngine;
 
 public static class AppLovin
@@ -34,8 +35,11 @@ public static class AppLovin
 
 	static void Send(string ev)
 	{
-		GameObject target = GameObject.Find(listener);
-		if (target != null) target.SendMessage("onAppLovinEventReceived", ev);
+		World.AtEndOfFrame(delegate
+		{
+			GameObject target = GameObject.Find(listener);
+			if (target != null) target.SendMessage("onAppLovinEventReceived", ev);
+		});
 	}
 
 	/// <summary>
@@ -68,10 +72,7 @@ public static class AppLovin
 		ShownCount++;
 		Debug.Log("AppLovin: interstitial shown");
 		Send("DISPLAYEDINTER");
-		World.AtEndOfFrame(delegate
-		{
-			showing = false;
-			Send("HIDDENINTER");
-		});
+		World.AtEndOfFrame(delegate { showing = false; });
+		Send("HIDDENINTER");
 	}
 }

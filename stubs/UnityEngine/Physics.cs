@@ -196,7 +196,8 @@ namespace UnityEngine
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { return Raycast(origin, direction, out hitInfo, maxDistance, DefaultRaycastLayers); }
 
 		/// <summary>
-		/// The nearest box within maxDistance on a layer in the mask.
+		/// The nearest box within maxDistance on a layer in the mask. As in the engine, a box the ray
+		/// starts inside is not seen.
 		/// </summary>
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
 		{
@@ -205,7 +206,7 @@ namespace UnityEngine
 			float best = float.MaxValue;
 			foreach (Collider c in Colliders())
 			{
-				if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
+				if ((layerMask & (1 << c.gameObject.layer)) == 0 || c.bounds.Contains(origin)) continue;
 				float t;
 				if (Cross(origin, d, c.bounds, out t) && t <= maxDistance && t < best)
 				{
