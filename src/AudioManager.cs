@@ -169,11 +169,12 @@ public class AudioManager : Singleton<AudioManager> {
                                                      SoundBehavior theBehavior) {
         AudioSource returnValue = null;
         switch (theBehavior) {
-            // Both this and Interrupt use the single shared source; they differ only in how
+            // This, Setup and Interrupt use the single shared source; they differ only in how
             // SetSoundSourceAccordingToBehavior treats it while it is already playing.
             case SoundBehavior.Ignore_If_Same_Sound_Is_Playing:
                 returnValue = GetUniqueSound(theAudioClip, typeOfSound);
                 break;
+            case SoundBehavior.Setup_Dont_Play_Sound:
             case SoundBehavior.Interrupt_Same_Sound:
                 returnValue = GetUniqueSound(theAudioClip, typeOfSound);
                 break;

@@ -412,10 +412,8 @@ public class BaseParkingLevelManager : MonoBehaviour
 		{
 			theMainCarScript.MyCar.transform.position = firstParkingSpotGameObject.transform.position;
 			theMainCarScript.MyCar.transform.eulerAngles = firstParkingSpotGameObject.transform.eulerAngles;
+			// Ends spot 0's phase through SetTimesParked and loads spot 1.
 			TimesParked++;
-			// TimesParked++ has already ended the phase through SetTimesParked, so this applies
-			// the spot's behaviour a second time.
-			EndCurrentLevelPhase();
 		}
 		
 	}

@@ -326,9 +326,9 @@ public class CarCustomization : ScriptableObject {
             if (_render != null) {
                 _render.Regenerate();
             }
-            // Unlike the other wheel loops, there is no null check here.
+            // Empty wheel slots are skipped, as in the other wheel loops.
             foreach (Renderer _wheels in currentBehaviour.Wheels) {
-                _render = _wheels.GetComponent<RenderCubemapReflection>();
+                _render = _wheels != null ? _wheels.GetComponent<RenderCubemapReflection>() : null;
                 if (_render != null) {
                     _render.Regenerate();
                 }

@@ -283,8 +283,6 @@ public class CustomizationManager : Singleton<CustomizationManager>
 	/// </summary>
 	public void Reset()
 	{
-		// SelectedRoofAccesory and CustomLicensePlate are left as they are here, so SaveCar writes
-		// their current values.
 		SelectedCar = 0;
 		SelectedPaint = 0;
 		SelectedDecals = 0;
@@ -292,6 +290,8 @@ public class CustomizationManager : Singleton<CustomizationManager>
 		SelectedWheelsColor = 0;
 		SelectedGlass = 0;
 		SelectedNeon = 0;
+		SelectedRoofAccesory = 0;
+		CustomLicensePlate = false;
 		LicensePlateText = "Zenmerex";
 
 		// Reset arrays
@@ -310,6 +310,9 @@ public class CustomizationManager : Singleton<CustomizationManager>
 		if (Constants.DECAL_AVAILABLE_AMOUNT > 0) bought_Decal[0] = true;
 		if (Constants.WHEELS_AVAILABLE_AMOUNT > 0) bought_Wheels[0] = true;
 		if (Constants.ROOF_ACCESORY_AMOUNT > 0) bought_Roof_Accesory[0] = true;
+		if (Constants.WHEELS_COLOR_AVAILABLE_AMOUNT > 0) bought_Wheels_Color[0] = true;
+		if (Constants.GLASS_AVAILABLE_AMOUNT > 0) bought_Glass[0] = true;
+		if (Constants.NEON_AVAILABLE_AMOUNT > 0) bought_Neon[0] = true;
 
 		// Saving at once overwrites every stored flag, so the reset survives a restart.
 		SaveCar();
@@ -451,8 +454,8 @@ public class CustomizationManager : Singleton<CustomizationManager>
 		SelectedNeon = PlayerPrefs.GetInt("SelectedNeon");
 
 		CustomLicensePlate = (PlayerPrefs.GetInt("CustomLicensePlate") == 1) ? true : false;
-		// With no stored key this reads an empty string, not the default plate text set in Reset.
-		LicensePlateText = PlayerPrefs.GetString("LicensePlate");
+		// With no stored key this reads the default plate text set in Reset.
+		LicensePlateText = PlayerPrefs.GetString("LicensePlate", "Zenmerex");
 
 		// Cars
 		int i = 0;

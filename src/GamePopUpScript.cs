@@ -284,8 +284,9 @@ public class GamePopUpScript : MonoBehaviour {
 
 	void Update() {
 
-		// Clicks run only while SaveScore reports NoPopUp; the score tally runs in any state.
-		if(Singleton<SaveScore>.Instance.ThePopUpState == SaveScore.PopUpState.NoPopUp){
+		// Clicks run with or without a popup showing, as most buttons sit on the popups; only a
+		// maximized popup stops them. The score tally runs in any state.
+		if(Singleton<SaveScore>.Instance.ThePopUpState != SaveScore.PopUpState.Maximized){
 			// Check Button Presses
 			Camera UICam = GameObject.Find("UICamera").camera;
 			RaycastHit hit;

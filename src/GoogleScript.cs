@@ -503,7 +503,7 @@ public class GoogleScript : MonoBehaviour
 		if(Constants.USE_GOOGLE_SERVICES==true)
 		{
 		// shortened version
-		PlayGameServices.submitScore ( (string)this.GetType().GetField("LB_" + Singleton<SaveScore>.Instance.PlayArea).GetValue(this), (long)Singleton<SaveScore>.Instance.current_score );
+		PlayGameServices.submitScore ( (string)this.GetType().GetField("LB_" + (Singleton<SaveScore>.Instance.PlayArea + 1)).GetValue(this), (long)Singleton<SaveScore>.Instance.current_score );
 		}
 		
 	}
@@ -639,8 +639,8 @@ public class GoogleScript : MonoBehaviour
 				if(finished_Current_Area() == true)
 				{
 					// Area achievements are offset by one from PlayArea, so PlayArea 0 unlocks
-					// ACH_1 (FinArea1) and PlayArea 3 unlocks ACH_4. The score lookup in
-					// SendScoresNow uses PlayArea without this offset.
+					// ACH_1 (FinArea1) and PlayArea 3 unlocks ACH_4, as PlayArea 0 sends to LB_1 in
+					// SendScoresNow.
 					UnlockAchievementNow(Singleton<SaveScore>.Instance.PlayArea + 1);
 				}
 				
@@ -656,19 +656,19 @@ public class GoogleScript : MonoBehaviour
 				
 	
 				
-				if(Singleton<SaveScore>.Instance.TotalStarsCollected == 50)
+				if(Singleton<SaveScore>.Instance.TotalStarsCollected >= 50)
 					UnlockAchievementNow(5);
 				
-				if(Singleton<SaveScore>.Instance.TotalStarsCollected == 100)
+				if(Singleton<SaveScore>.Instance.TotalStarsCollected >= 100)
 					UnlockAchievementNow(6);
 				
-				if(Singleton<SaveScore>.Instance.TotalStarsCollected == 150)
+				if(Singleton<SaveScore>.Instance.TotalStarsCollected >= 150)
 					UnlockAchievementNow(7);
 				
-				if(Singleton<SaveScore>.Instance.TotalStarsCollected == 200)
+				if(Singleton<SaveScore>.Instance.TotalStarsCollected >= 200)
 					UnlockAchievementNow(8);
 				
-				if(Singleton<SaveScore>.Instance.TotalStarsCollected == 300)
+				if(Singleton<SaveScore>.Instance.TotalStarsCollected >= 300)
 					UnlockAchievementNow(9);
 					
 					

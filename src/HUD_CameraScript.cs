@@ -413,7 +413,11 @@ public class HUD_CameraScript : MonoBehaviour
         foreach (Touch myTouch in Input.touches)
         {
             if (myTouch.phase == TouchPhase.Began)
+            {
                 SteeringWheelTouchID = myTouch.fingerId;
+                // The new grip's angle, so the first frame turns the wheel from where it is held.
+                wheelOldAngle = Vector2.Angle(Vector2.up, new Vector3(myTouch.position.x - wheelCenter.x, myTouch.position.y - wheelCenter.y, 0));
+            }
         }
 
     }
@@ -536,11 +540,12 @@ public class HUD_CameraScript : MonoBehaviour
             else if (currentWatchingPosition == GoToWatchSide.Back)
             {
                 GoToWatch = GoToWatchSide.TopBack;
-
+                (Camera.main.transform.parent.GetComponent("TouchCameraOrbit") as MonoBehaviour).enabled = true;
             }
             else if (currentWatchingPosition == GoToWatchSide.Front)
             {
                 GoToWatch = GoToWatchSide.TopFront;
+                (Camera.main.transform.parent.GetComponent("TouchCameraOrbit") as MonoBehaviour).enabled = true;
             }
 
             Singleton<AudioManager>.Instance.PlayClickSound();

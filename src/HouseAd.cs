@@ -29,6 +29,7 @@ public class HouseAd : MonoBehaviour {
 		WWW www = new WWW(bannerStr);
 		yield return www;
 		string [] arr  = www.text.Split(new string [] { "-vg-" }, System.StringSplitOptions.None);
+		if(www.error != null || arr.Length < 3) yield break;
 		bannerurl=arr[1].ToString();
 		www = new WWW(arr[2].ToString());
 		bannerimg = new Texture2D(banner_width, banner_height, TextureFormat.ARGB32, false);
@@ -45,8 +46,10 @@ public class HouseAd : MonoBehaviour {
 	}
 	IEnumerator OpenGameInBanner()
 	{
+		if(bannerurl == null) yield break;
 		WWW www = new WWW(bannerurl+"&givelink=1");
 		yield return www;
+		if(www.error != null) yield break;
 		Application.OpenURL(www.text);
 	}
 }

@@ -95,14 +95,18 @@ public class ParkingGate : MonoBehaviour
         {
             return;
         }
-        currentlyOpened = true;
-
-        // A gate that is already moving is not restarted, only turned round, so re-entering
-        // mid-swing can make it jump.
+        // A close still waiting is dropped; a gate that is closing turns round from where it
+        // stands.
+        StopAllCoroutines();
         if (timeInSecondsToRotate <= 0)
         {
             timeInSecondsToRotate = baseTimer;
         }
+        else if (!currentlyOpened)
+        {
+            timeInSecondsToRotate = baseTimer - timeInSecondsToRotate;
+        }
+        currentlyOpened = true;
 
         SetStartAndEndRotation();
     }
@@ -114,8 +118,6 @@ public class ParkingGate : MonoBehaviour
             return;
         }
 
-        // Each exit starts its own close; one queued before a re-entry still closes the gate
-        // later.
         StartCoroutine(CloseGate());
 
     }

@@ -76,7 +76,7 @@ public class RotatableGuiItem : MonoBehaviour {
                 }
             } else {
                 
-                if (touch.phase == TouchPhase.Ended && wheel.HitTest(touch.position)) {
+                if (touch.phase == TouchPhase.Ended && (rotating || wheel.HitTest(touch.position))) {
 
                     rotating = false;
                     angle = 0;
@@ -102,13 +102,13 @@ public class RotatableGuiItem : MonoBehaviour {
         {
             if(SrotateAngle < -0.2)
             {
-                SrotateAngle = SrotateAngle + SrotateAngle/2;
+                SrotateAngle = SrotateAngle - SrotateAngle/2;
 
 
             }
             else if(SrotateAngle > 0.2)
             {
-                SrotateAngle = SrotateAngle + SrotateAngle/2;
+                SrotateAngle = SrotateAngle - SrotateAngle/2;
 
 
             }

@@ -373,10 +373,10 @@ public class TrafficCar : MonoBehaviour
 					foreach (WayPointManager.Line tempLine in targetWayPoint.Lines)
 					{
 						// A line is rejected if either end is a recent start point, or if its far
-						// end for the current direction is a recent end point.
+						// end, away from the waypoint reached, is a recent end point.
 						if (!previouslyVisitedStartWayPoints.Contains (tempLine.Start) && !previouslyVisitedStartWayPoints.Contains (tempLine.End))
 						{
-							if ((!inverse && !previouslyVisitedEndWayPoints.Contains (tempLine.End)) || (inverse && !previouslyVisitedEndWayPoints.Contains (tempLine.Start)))
+							if (!previouslyVisitedEndWayPoints.Contains (tempLine.Start == targetWayPoint ? tempLine.End : tempLine.Start))
 							{
 								possibleLines.Add (tempLine);
 							}
@@ -413,6 +413,8 @@ public class TrafficCar : MonoBehaviour
 				{
 					currentLine = possibleLines [Random.Range (0, possibleLines.Count)];
 				}
+				// Every new line is driven away from the waypoint the car has reached.
+				inverse = currentLine.Start != targetWayPoint;
 				//Set parameters depending on the inversion
 				if (!inverse)
 				{

@@ -131,7 +131,7 @@ public class CustomizationTests : EngineTest
 		manager.SelectedRoofAccesory = 2;
 		manager.Reset();
 		Assert.Equal(1, PlayerPrefs.GetInt("Bought_Car_0"));
-		Assert.Equal(2, PlayerPrefs.GetInt("SelectedRoofAccesory"));
+		Assert.Equal(0, PlayerPrefs.GetInt("SelectedRoofAccesory"));
 		Assert.True(manager.CheckIfUnlocked(CustomizationManager.TypeOfCustomization.Decal, 1));
 		Assert.False(manager.CheckIfUnlocked(CustomizationManager.TypeOfCustomization.Decal, 2));
 
@@ -175,12 +175,16 @@ public class CustomizationTests : EngineTest
 		Assert.Equal(Color.blue, BodyMaterial(cb).GetColor("_SpecColor"));
 		manager.DestroyCar();
 
+		// An empty wheel slot too: the other wheel still gets its reflection.
 		SetField(prefab.GetComponent<CustomizeBehaviour>(), "bodyMaterialNumber", 2);
+		MeshRenderer[] wheels = prefab.GetComponent<CustomizeBehaviour>().Wheels;
+		wheels[0] = null;
 		cb = Spawn(1, 1, 0, 0, "A");
 		Assert.Null(car.CurrentCarPaint);
 		Assert.Null(car.CurrentDecal);
 		foreach (Material m in cb.Body.materials) Assert.Null(m.mainTexture);
 		Assert.Same(car.Wheels[0], car.CurrentWheel);
+		Assert.Equal(1, ((Cubemap)cb.Wheels[1].material.GetTexture("_Cube")).renderCount);
 	}
 
 	[Fact]

@@ -45,6 +45,7 @@ public class GamePopUpTests : UiTest
 			new GameObject("NGUI_LimitedOffer");
 			Button("Skip_btn", 0f, 0f);
 			Button("LimitedBG", 2f, 0f);
+			Button("Resume_btn", -2f, 0f);
 			Assert.NotNull(Singleton<UnibillManager>.Instance);
 		});
 		World.Frame();
@@ -96,7 +97,7 @@ public class GamePopUpTests : UiTest
 	}
 
 	[Fact]
-	public void PauseKeepsTheCarsVelocityAndStopsTheHudClicks()
+	public void PauseKeepsTheCarsVelocityAndItsResumeButtonIsClicked()
 	{
 		StartGame();
 		EnterLevel(3);
@@ -105,9 +106,7 @@ public class GamePopUpTests : UiTest
 		Assert.True(ScreenAt(3).activeSelf);
 		Assert.Equal(SaveScore.PopUpState.ShowingPopUp, Save.ThePopUpState);
 		car.velocity = Vector3.zero;
-		Click("Skip_btn");
-		Assert.False(question.activeSelf);
-		popup.Resume();
+		Click("Resume_btn");
 		Assert.Equal(new Vector3(0f, 0f, 4f), car.velocity);
 		Assert.False(ScreenAt(3).activeSelf);
 		Assert.Equal(SaveScore.PopUpState.NoPopUp, Save.ThePopUpState);

@@ -245,6 +245,14 @@ public class LevelTests : EngineTest
 		World.Frames(10);
 		Assert.Equal(0, hud.wheelAngleScaledToOne);
 		Assert.Equal(Quaternion.identity, hud.NGUIwheel.transform.rotation);
+		// Grabbed again at its bottom and held still: the wheel stays straight.
+		Finger(160, 44, TouchPhase.Began);
+		hud.StartCoroutine(InFrame(hud.OnPressSteeringWheel));
+		World.Frame();
+		Finger(160, 44, TouchPhase.Stationary);
+		World.Frame();
+		Assert.Equal(0, hud.wheelAngleScaledToOne);
+		hud.OnReleaseSteeringWheel();
 		Assert.Equal(75, Height("brakebg"));
 		Assert.True(car.GetComponent<CarUserControl>().LenseFlare_1.activeSelf);
 		Assert.True(World.RunUntil(() => ctrl.CurrentSpeed == 0, 100));
@@ -265,6 +273,9 @@ public class LevelTests : EngineTest
 		hud.OnClickCarCam();
 		Assert.True(World.RunUntil(() => View() == HUD_CameraScript.GoToWatchSide.Front, 100));
 		Assert.False(pivot.GetComponent<TouchCameraOrbit>().enabled);
+		hud.OnClickCarCam();
+		Assert.True(World.RunUntil(() => View() == HUD_CameraScript.GoToWatchSide.TopFront, 100));
+		Assert.True(pivot.GetComponent<TouchCameraOrbit>().enabled);
 	}
 
 	[Fact]
@@ -447,7 +458,8 @@ public class LevelTests : EngineTest
 		Finger(120, 20, TouchPhase.Moved);
 		World.Frame();
 		Assert.Equal(30, wheel.jangle, 2);
-		Finger(120, 120, TouchPhase.Ended);
+		// Lifted off outside the wheel.
+		Finger(400, 400, TouchPhase.Ended);
 		World.Frame();
 		Assert.Equal(0, wheel.jangle);
 		Assert.Equal(0, wheel.rotateAngle);

@@ -56,7 +56,7 @@ public class PropsTests : EngineTest
 	}
 
 	[Fact]
-	public void ReenteringMidSwingTurnsTheGateRoundWithoutRestartingIt()
+	public void ReenteringTurnsAClosingGateRoundAndDropsTheWaitingClose()
 	{
 		Gate();
 		player.tag = "Player";
@@ -64,12 +64,22 @@ public class PropsTests : EngineTest
 		World.Frames(30);
 		Drive(false);
 		World.Frames(60);
-		Assert.InRange(Angle, 20f, 80f);
+		float closing = Angle;
+		Assert.InRange(closing, 20f, 80f);
 		Drive(true);
-		World.Frames(10);
-		Assert.InRange(Angle, 1f, 89f);
-		World.Frames(8);
+		World.Frame();
+		Assert.InRange(Angle - closing, 0f, 4f);
+		World.Frames(30);
 		Assert.Equal(90f, Angle);
+
+		Drive(false);
+		World.Frames(25);
+		Drive(true);
+		World.Frames(60);
+		Assert.Equal(90f, Angle);
+		Drive(false);
+		World.Frames(90);
+		Assert.Equal(0f, Angle);
 	}
 
 	[Fact]

@@ -49,6 +49,9 @@ public class SoundTests : EngineTest
 		int sources = m.GetComponents<AudioSource>().Length;
 		Assert.Null(m.GetSound(C(m, "starSound")));
 		Assert.Equal(sources, m.GetComponents<AudioSource>().Length);
+		// Setup makes the clip's source without playing it.
+		m.PlaySound(C(m, "starSound"), AudioManager.TypeOfSound.SoundEffect, AudioManager.SoundBehavior.Setup_Dont_Play_Sound);
+		Assert.False(m.GetSound(C(m, "starSound")).isPlaying);
 
 		// Star interrupts: restarted, it is still on 0.6 s after the first start. Crash is ignored
 		// while it plays: not restarted, it is over.

@@ -108,6 +108,18 @@ public class TrafficTests : EngineTest
 	}
 
 	[Fact]
+	public void ALineStoredTheOtherWayIsDrivenAwayFromTheWaypointReached()
+	{
+		Scene(1, 1, 1000, 50, false, 50, 100, 150);
+		WayPointManager.Line back = road[1].Lines[1];
+		back.Start = road[2];
+		back.End = road[1];
+		World.Frame();
+		TrafficCar car = Cars()[0];
+		Assert.True(World.RunUntil(delegate { return Dist(car, road[2]) < 2.01f; }, 300));
+	}
+
+	[Fact]
 	public void CarsSpawnOnlyWithinTheDistanceWindow()
 	{
 		Scene(20, 20, 200, 10, true, 0, 20, 60, 100, 140, 180, 200, 300);
