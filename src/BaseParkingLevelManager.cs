@@ -40,7 +40,7 @@ public class BaseParkingLevelManager : MonoBehaviour
 	/// </summary>
 	[SerializeField]
 	private float score = 1000;
-	public Level[] LevelArray = new Level[50];
+	public Level[] LevelArray = new Level[Constants.LEVEL_AMOUNT];
 
 	protected GamePopUpScript theLevelComplete;
 	protected HUD_CameraScript theHudCameraScript;

@@ -28,10 +28,6 @@ public class Constants {
 	public static readonly int GAME_LEVEL_4_SCENE_NUMBER = -1;
 	public static readonly int CUSTOMIZE_MENU_SCENE_NUMBER = 5;
 
-	/// <summary>
-	/// The popup code tests the last level against a literal 50, not this value, so both must
-	/// change together.
-	/// </summary>
 	public const int LEVEL_AMOUNT = 50;
 	public const int AREA_AMOUNT = 1;
 

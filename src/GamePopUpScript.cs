@@ -183,7 +183,7 @@ public class GamePopUpScript : MonoBehaviour {
 		// The level moves on before GoToNewScene clears level_comp. It never goes past 50. After a
 		// failure the same level reloads.
 		if(Singleton<SaveScore>.Instance.level_comp) {
-			if(Singleton<SaveScore>.Instance.CurrentLevel < 50) {
+			if(Singleton<SaveScore>.Instance.CurrentLevel < Constants.LEVEL_AMOUNT) {
 				Singleton<SaveScore>.Instance.CurrentLevel ++;
 			}
 		}
@@ -194,7 +194,7 @@ public class GamePopUpScript : MonoBehaviour {
 		questionPopUp.SetActive(true);
 		// A skip needs at least one bought skip and a level below 50. Otherwise the popup offers a
 		// purchase instead.
-		if(Singleton<SaveScore>.Instance.CurrentLevel < 50 && Singleton<SaveScore>.Instance.Bought_SkipLevel >= 1) {
+		if(Singleton<SaveScore>.Instance.CurrentLevel < Constants.LEVEL_AMOUNT && Singleton<SaveScore>.Instance.Bought_SkipLevel >= 1) {
 			questionPopupLabel1.text  = "Are you sure you want to skip the level?";
 			// With exactly one skip left the text uses the singular "time".
 			if(Singleton<SaveScore>.Instance.Bought_SkipLevel == 1) {
@@ -204,7 +204,7 @@ public class GamePopUpScript : MonoBehaviour {
 			}
 			theQuestionState = questionState.SkippingLevelWhileOwningSkip;
 		} else {
-			if(Singleton<SaveScore>.Instance.CurrentLevel >= 50 ) {
+			if(Singleton<SaveScore>.Instance.CurrentLevel >= Constants.LEVEL_AMOUNT) {
 				questionPopupLabel1.text  = "You cannot skip the last level.";
 			} else {
 				questionPopupLabel1.text  = "You cannot skip any more levels.";
@@ -483,7 +483,7 @@ public class GamePopUpScript : MonoBehaviour {
 	void SkipLevel() {
 		// This repeats the skip check, so a call without a bought skip or on level 50 loads
 		// nothing.
-		if(Singleton<SaveScore>.Instance.CurrentLevel < 50 && Singleton<SaveScore>.Instance.Bought_SkipLevel >= 1) {
+		if(Singleton<SaveScore>.Instance.CurrentLevel < Constants.LEVEL_AMOUNT && Singleton<SaveScore>.Instance.Bought_SkipLevel >= 1) {
 			Singleton<SaveScore>.Instance.SkippingLevel();
 			Singleton<SaveScore>.Instance.NextScene = Singleton<SaveScore>.Instance.CurrentScene;
 			LoadingScreen.TheLoadingScreen.CloseForLoadingNewScene();
@@ -497,7 +497,7 @@ public class GamePopUpScript : MonoBehaviour {
 		if(Singleton<SaveScore>.Instance.level_failed) {
 			SwitchScreens(GamePopupState.LevelFailed);
 		} else if(Singleton<SaveScore>.Instance.level_comp) {
-			if(Singleton<SaveScore>.Instance.CurrentLevel == 50) {
+			if(Singleton<SaveScore>.Instance.CurrentLevel == Constants.LEVEL_AMOUNT) {
 				SwitchScreens(GamePopupState.GameComplete);
 			} else {
 				SwitchScreens(GamePopupState.LevelComplete);

@@ -801,7 +801,7 @@ public class GoogleScript : MonoBehaviour
 	bool finished_Game()
 	{
 	// Finishing the game means every entry in LevelsUnlocked has reached 50.
-	return finished_Levels(50);
+	return finished_Levels(Constants.LEVEL_AMOUNT);
 	}
 	
 	/// <summary>
@@ -823,7 +823,7 @@ public class GoogleScript : MonoBehaviour
 	bool finished_Current_Area()
 	{
 		// CurrentLevel 50 counts as the area being finished.
-		if(Singleton<SaveScore>.Instance.CurrentLevel == 50)
+		if(Singleton<SaveScore>.Instance.CurrentLevel == Constants.LEVEL_AMOUNT)
 			return true;
 		
 	return false;

@@ -95,9 +95,9 @@ public class LevelGenerator : MonoBehaviour {
     {
         if (levelNumber >= theLevelManager.LevelArray.Length)
         {
-            if (levelNumber < 50)
+            if (levelNumber < Constants.LEVEL_AMOUNT)
             {
-                Level[] resizedLevels = new Level[50];
+                Level[] resizedLevels = new Level[Constants.LEVEL_AMOUNT];
                 Array.Copy(theLevelManager.LevelArray, resizedLevels, theLevelManager.LevelArray.Length);
                 theLevelManager.LevelArray = resizedLevels;
             }
@@ -592,7 +592,7 @@ public class LevelGenerator : MonoBehaviour {
         SearchForPossibleSpots();
 
         int startlevel = StartCreatingFromLevel;
-        int maxlevel = ((startlevel + AmountOfLevelsToCreate) < 50) ? (startlevel + AmountOfLevelsToCreate) : 50;
+        int maxlevel = ((startlevel + AmountOfLevelsToCreate) < Constants.LEVEL_AMOUNT) ? (startlevel + AmountOfLevelsToCreate) : Constants.LEVEL_AMOUNT;
             
         if(startlevel < 0) startlevel = 0;
 

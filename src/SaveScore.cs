@@ -41,8 +41,8 @@ public class SaveScore : Singleton<SaveScore>
 	private int totalSkipLevelUsed= 0;
 	private bool askForRating = true;
 	public int CurrentLevel = 1;
-	private int[,] levelScores= new int[1, 50];
-	private int[] levelsUnlocked = new int[1];
+	private int[,] levelScores= new int[Constants.AREA_AMOUNT, Constants.LEVEL_AMOUNT];
+	private int[] levelsUnlocked = new int[Constants.AREA_AMOUNT];
 	private int musicVolume= 1;
 	private int soundEffectsVolume = 1;
 	
@@ -180,11 +180,11 @@ private PopUpState thePopUpState = PopUpState.NoPopUp;
 		money = PlayerPrefs.GetInt("Money");
 		TotalStarsCollected = PlayerPrefs.GetInt("TotalStarsCollected");
 		
-		for(int i = 0; i < 1;i++)
+		for(int i = 0; i < Constants.AREA_AMOUNT;i++)
 		{
 			levelsUnlocked[i] = PlayerPrefs.GetInt("Area_" + i + "LevelsUnlocked");
 
-			for(int j=0; j<50; j++)
+			for(int j=0; j<Constants.LEVEL_AMOUNT; j++)
 			{
 				levelScores[i,j] = PlayerPrefs.GetInt("Area_"+ i + "_LevelScore" + j);
 			}
@@ -248,11 +248,11 @@ private PopUpState thePopUpState = PopUpState.NoPopUp;
 	private void reset_variables(){
 		Debug.Log ("RESETTING VARS");
 		
-		for(int i = 0; i < 1;i++)
+		for(int i = 0; i < Constants.AREA_AMOUNT;i++)
 		{
 			levelsUnlocked[i] = 1;
 			
-			for(int j=0; j<50; j++){
+			for(int j=0; j<Constants.LEVEL_AMOUNT; j++){
 			
 				levelScores[i,j] = 0;
 			}
@@ -288,12 +288,12 @@ private PopUpState thePopUpState = PopUpState.NoPopUp;
 	/// Level data is stored per area and level, e.g. area 0 level 3 under "Area_0_LevelScore3".
 	/// </summary>
 	private void save_game(){
-		for(int i = 0; i < 1; i++)
+		for(int i = 0; i < Constants.AREA_AMOUNT; i++)
 		{
 			int temp_int = levelsUnlocked[i];
 			PlayerPrefs.SetInt("Area_" + i + "LevelsUnlocked", temp_int);
 		
-			for(int j=0; j<50; j++){
+			for(int j=0; j<Constants.LEVEL_AMOUNT; j++){
 				int _int = levelScores[i,j];
 				
 				PlayerPrefs.SetInt("Area_" + i + "_LevelScore" + j, _int);
@@ -349,11 +349,11 @@ private PopUpState thePopUpState = PopUpState.NoPopUp;
 	{
 		money= 1000000;
 		
-    		for(int i = 0; i < 1;i++)
+    		for(int i = 0; i < Constants.AREA_AMOUNT;i++)
 		{
-			levelsUnlocked[i] = 50;
+			levelsUnlocked[i] = Constants.LEVEL_AMOUNT;
 			
-			for(int j=0; j < 50; j++)
+			for(int j=0; j < Constants.LEVEL_AMOUNT; j++)
 			{
 				levelScores[i,j] = 1000;
 			}
@@ -367,11 +367,11 @@ private PopUpState thePopUpState = PopUpState.NoPopUp;
 	/// </summary>
 	public void SaveScores()
 	{
-		if (PlayArea >= 0 && PlayArea < 1)
+		if (PlayArea >= 0 && PlayArea < Constants.AREA_AMOUNT)
 		{
 			int n_CurrentLevel= CurrentLevel- 1;
 			
-			if (n_CurrentLevel >= 0 && n_CurrentLevel < 50 && current_score > levelScores[PlayArea, n_CurrentLevel])
+			if (n_CurrentLevel >= 0 && n_CurrentLevel < Constants.LEVEL_AMOUNT && current_score > levelScores[PlayArea, n_CurrentLevel])
 			{
 				levelScores[PlayArea, n_CurrentLevel]= current_score;
 			}
