@@ -15,7 +15,7 @@ public class CarAudio : MonoBehaviour
 	
 	CarController carController;
 	bool EngineStarted;
-	float EngineStartedtim;
+	float EngineStartedTimer;
 	bool startedSound;
 	
 	public EngineAudioOptions engineSoundStyle = EngineAudioOptions.FourChannel; // Set the default audio options to be four channel
@@ -90,13 +90,13 @@ public class CarAudio : MonoBehaviour
 			{
 				// Throttle sound is held back for one length of the throttle clip after play
 				// begins, giving the start-engine one-shot room to play.
-				if(EngineStartedtim > ThrottleClip.length)
+				if(EngineStartedTimer > ThrottleClip.length)
 				{
-					EngineStartedtim = 0;
+					EngineStartedTimer = 0;
 					EngineStarted = true;
 				}
 				else {
-					EngineStartedtim += Time.deltaTime;			
+					EngineStartedTimer += Time.deltaTime;			
 				}
 			}
 			

@@ -43,7 +43,7 @@ public class CarHealth : MonoBehaviour
 			// Damage scales linearly with speed; with 1 and 30, a hit at half of max speed costs 1
 			// + 29 × 0.5 = 15.5.
 			float speedPercentage = Mathf.Abs (car.CurrentSpeed) / car.MaxSpeed;
-			float damage = minDamageOnCollision + ((float)maxDamageOnCollision - (float)minDamageOnCollision) * speedPercentage;
+			float damage = minDamageOnCollision + (maxDamageOnCollision - minDamageOnCollision) * speedPercentage;
 
 			health -= damage;
 

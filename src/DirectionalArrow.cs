@@ -15,7 +15,7 @@ public class DirectionalArrow : MonoBehaviour {
 
     private void FixedUpdate() {
         if(Target != null) {
-            this.transform.LookAt(new Vector3(Target.position.x,Target.position.y,Target.position.z));
+            this.transform.LookAt(Target.position);
             // LookAt aims local +Z at the target; the half turn leaves local -Z facing it.
             this.transform.Rotate(new Vector3(0,-180,0));
         }

@@ -503,7 +503,7 @@ public class GoogleScript : MonoBehaviour
 		if(Constants.USE_GOOGLE_SERVICES==true)
 		{
 		// shortened version
-		PlayGameServices.submitScore ( (string)this.GetType().GetField("LB_" + (Singleton<SaveScore>.Instance.PlayArea + 1)).GetValue(this), (long)Singleton<SaveScore>.Instance.current_score );
+		PlayGameServices.submitScore ( (string)this.GetType().GetField("LB_" + (Singleton<SaveScore>.Instance.PlayArea + 1)).GetValue(this), Singleton<SaveScore>.Instance.current_score );
 		}
 		
 	}

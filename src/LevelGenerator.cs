@@ -258,14 +258,14 @@ public class LevelGenerator : MonoBehaviour {
 						obstaclesParentObject.transform.parent = theLevelObjectsParent.transform;
 
 
-						int asd = 0;
-						int caipos = unUsedSpots.Count;
-						int trailerpos = unUsedTrailerSpots.Count;
-						bool shorttruck = (shortObs > 0 && caipos > 0) ? true : false;
-						bool longtruck = (longObs > 0 && trailerpos > 0) ? true : false;
+						int obstaclesSpawned = 0;
+						int freeSpots = unUsedSpots.Count;
+						int freeTrailerSpots = unUsedTrailerSpots.Count;
+						bool shorttruck = (shortObs > 0 && freeSpots > 0) ? true : false;
+						bool longtruck = (longObs > 0 && freeTrailerSpots > 0) ? true : false;
 
-						while( (shorttruck || longtruck) && asd < amountOfObstaclesToSpawn){
-							asd++;
+						while( (shorttruck || longtruck) && obstaclesSpawned < amountOfObstaclesToSpawn){
+							obstaclesSpawned++;
 							int option = 0;
 							if(shorttruck == true){
 								if(longtruck == true)
@@ -281,16 +281,16 @@ public class LevelGenerator : MonoBehaviour {
 								currentObject = (GameObject) Instantiate(shortObstacles[UnityEngine.Random.Range(0, shortObs)]);
 								currentObject.transform.parent = obstaclesParentObject.transform;
 
-								int randomint = UnityEngine.Random.Range(0, caipos);
-								Transform oldP = unUsedSpots[randomint];
-								caipos--;
+								int randomint = UnityEngine.Random.Range(0, freeSpots);
+								Transform chosenSpot = unUsedSpots[randomint];
+								freeSpots--;
 								
 								
-								unUsedSpots.Remove(oldP);
-								currentObject.transform.position = oldP.position;
-								currentObject.transform.eulerAngles = oldP.eulerAngles;
+								unUsedSpots.Remove(chosenSpot);
+								currentObject.transform.position = chosenSpot.position;
+								currentObject.transform.eulerAngles = chosenSpot.eulerAngles;
 								
-								shorttruck = (shortObs > 0 && caipos > 0) ? true : false;
+								shorttruck = (shortObs > 0 && freeSpots > 0) ? true : false;
 								break;
 
 								case 2:
@@ -298,16 +298,16 @@ public class LevelGenerator : MonoBehaviour {
 								currentObject = (GameObject) Instantiate(longObstacles[UnityEngine.Random.Range(0, longObs)]);
 								currentObject.transform.parent = obstaclesParentObject.transform;
 								
-								randomint = UnityEngine.Random.Range(0, trailerpos);
-								oldP = unUsedTrailerSpots[randomint];
-								trailerpos--;
+								randomint = UnityEngine.Random.Range(0, freeTrailerSpots);
+								chosenSpot = unUsedTrailerSpots[randomint];
+								freeTrailerSpots--;
 								
 								
-								unUsedTrailerSpots.Remove(oldP);
-								currentObject.transform.position = oldP.position;
-								currentObject.transform.eulerAngles = oldP.eulerAngles;
+								unUsedTrailerSpots.Remove(chosenSpot);
+								currentObject.transform.position = chosenSpot.position;
+								currentObject.transform.eulerAngles = chosenSpot.eulerAngles;
 								
-								longtruck = (longObs > 0 && trailerpos > 0) ? true : false;
+								longtruck = (longObs > 0 && freeTrailerSpots > 0) ? true : false;
 								break;
 							}
 
@@ -381,7 +381,7 @@ public class LevelGenerator : MonoBehaviour {
 	private Transform GetNormalParkingSpotPosition(Level _level, int _levelNumber, int _levelPhase)
 	{	
 		int randomint;
-		Transform oldP = null;
+		Transform chosenSpot = null;
 		if(unUsedSpots.Count > 0){
 			
 			List<Transform> possiblePoints = new List<Transform>();
@@ -399,31 +399,31 @@ public class LevelGenerator : MonoBehaviour {
 			if(possiblePoints.Count == 0)
 			{
 				randomint = UnityEngine.Random.Range(0, unUsedSpots.Count);
-				oldP = unUsedSpots[randomint];
+				chosenSpot = unUsedSpots[randomint];
 			}
 			else
 			{
 				randomint = UnityEngine.Random.Range(0, possiblePoints.Count);
-				oldP = possiblePoints[randomint];
+				chosenSpot = possiblePoints[randomint];
 			}
 		}
-		if(oldP != null)
+		if(chosenSpot != null)
 		{
-			unUsedSpots.Remove(oldP);
+			unUsedSpots.Remove(chosenSpot);
 		}
 		else 
 		{
 			Debug.LogWarning("The parking spot of level: " + _levelNumber + ", parkingspot: " + _levelPhase + " is placed at random.");
 			randomint = UnityEngine.Random.Range(0 , possibleSpots.Count);
-			oldP = possibleSpots[randomint];
+			chosenSpot = possibleSpots[randomint];
 		}
-		return oldP;
+		return chosenSpot;
 	}
 
 	private Transform GetTrailerPosition(Level _level, int _levelNumber, int _levelPhase)
 	{
 		int randomint;
-		Transform oldP = null;
+		Transform chosenSpot = null;
 		if(unUsedTrailerSpots.Count > 0){
 			
 			List<Transform> possiblePoints = new List<Transform>();
@@ -441,31 +441,31 @@ public class LevelGenerator : MonoBehaviour {
 			if(possiblePoints.Count == 0)
 			{
 				randomint = UnityEngine.Random.Range(0, unUsedTrailerSpots.Count);
-				oldP = unUsedTrailerSpots[randomint];
+				chosenSpot = unUsedTrailerSpots[randomint];
 			}
 			else
 			{
 				randomint = UnityEngine.Random.Range(0, possiblePoints.Count);
-				oldP = possiblePoints[randomint];
+				chosenSpot = possiblePoints[randomint];
 			}
 		}
-		if(oldP != null)
+		if(chosenSpot != null)
 		{
-			unUsedTrailerSpots.Remove(oldP);
+			unUsedTrailerSpots.Remove(chosenSpot);
 		}
 		else 
 		{
 			Debug.LogWarning("The trailer spot of level: " + _levelNumber + ", parkingspot: " + _levelPhase + " is placed at random.");
 			randomint = UnityEngine.Random.Range(0 , possibleTrailerSpots.Count);
-			oldP = possibleTrailerSpots[randomint];
+			chosenSpot = possibleTrailerSpots[randomint];
 		}
-		return oldP;
+		return chosenSpot;
 	}
 
 	private Transform GetCoinPosition(Level _level, int _levelNumber, int coinNumber)
 	{	
         int randomint;
-        Transform oldP = null;
+        Transform chosenSpot = null;
 		if(unUsedCoinSpots.Count > 0){
 			
 			List<Transform> possiblePoints = new List<Transform>();
@@ -484,25 +484,25 @@ public class LevelGenerator : MonoBehaviour {
 			if(possiblePoints.Count == 0)
 			{
 				randomint = UnityEngine.Random.Range(0, unUsedCoinSpots.Count);
-				oldP = unUsedCoinSpots[randomint];
+				chosenSpot = unUsedCoinSpots[randomint];
 			}
 			else
 			{
 				randomint = UnityEngine.Random.Range(0, possiblePoints.Count);
-				oldP = possiblePoints[randomint];
+				chosenSpot = possiblePoints[randomint];
 			}
 		}
-		if(oldP != null){
-			unUsedCoinSpots.Remove(oldP);
+		if(chosenSpot != null){
+			unUsedCoinSpots.Remove(chosenSpot);
 		}
 		else 
         {
             randomint = UnityEngine.Random.Range(0, possibleCoinSpots.Count);
-            oldP = possibleCoinSpots[randomint];
+            chosenSpot = possibleCoinSpots[randomint];
             Debug.LogWarning("Coin: " + coinNumber + " of level: " + _levelNumber + " is placed at random.");
         }
 			
-		return oldP;
+		return chosenSpot;
 
 	}
 
@@ -531,11 +531,11 @@ public class LevelGenerator : MonoBehaviour {
 
             foreach (Transform _transform in possibleTrailerSpots)
             {
-                Transform _transform2 = _transform.transform.Find("ParkingSpot");
+                Transform trailerParkingSpot = _transform.Find("ParkingSpot");
 
-                if (_transform2 != null)
+                if (trailerParkingSpot != null)
                 {
-                    UtilityFunctions.ChangeActiveState(_transform2.gameObject, false);
+                    UtilityFunctions.ChangeActiveState(trailerParkingSpot.gameObject, false);
                 }
             }
         }

@@ -59,17 +59,17 @@ public class PrefabPoolManager : Singleton<PrefabPoolManager>
 		// Make new prefab if there exists none
 		if (car == null)
 		{	
-			GameObject newGem = (GameObject) GameObject.Instantiate(prefab.gameObject);
-			// newGem.name is set from the prefab component's name, which Unity takes from the same
-			// GameObject.
-			newGem.name = prefab.name;
+			GameObject newCarObject = (GameObject) GameObject.Instantiate(prefab.gameObject);
+			// The copy's name is set from the prefab component's name, which Unity takes from the
+			// same GameObject.
+			newCarObject.name = prefab.name;
 
 			// Parenting under the pool keeps copies in the manager's hierarchy; since the manager
 			// is a singleton, they are meant to live as long as it does.
-			newGem.transform.parent = this.transform;
+			newCarObject.transform.parent = this.transform;
 			// Returns null if the prefab has no TrafficCar on its root, and that null is still
 			// added to the list.
-			car = newGem.GetComponent<TrafficCar>();
+			car = newCarObject.GetComponent<TrafficCar>();
 
 			// Add car to list
 			prefabList.Add(car);

@@ -49,8 +49,7 @@ public class RotatableGuiItem : MonoBehaviour {
             UpdateSettings();
         }
         foreach( Touch touch in Input.touches ) {
-            float tc = Input.touchCount;
-            steertouch = tc;
+            steertouch = Input.touchCount;
             Vector2 mousepos = new Vector2(touch.position.x, touch.position.y);
             // Touch positions count y from the bottom and GUI rects count it from the top, so y is
             // flipped before the rect test.

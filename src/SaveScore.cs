@@ -191,7 +191,6 @@ private PopUpState thePopUpState = PopUpState.NoPopUp;
 		}
 		
 		amountOfLogins = PlayerPrefs.GetInt("AmountOfLogins");
-		amountOfLogins = PlayerPrefs.GetInt("AmountOfLogins");
 
 		TutorialFinished = PlayerPrefs.GetInt("TutorialFinished") == 1 ? true : false;
 
@@ -290,13 +289,10 @@ private PopUpState thePopUpState = PopUpState.NoPopUp;
 	private void save_game(){
 		for(int i = 0; i < Constants.AREA_AMOUNT; i++)
 		{
-			int temp_int = levelsUnlocked[i];
-			PlayerPrefs.SetInt("Area_" + i + "LevelsUnlocked", temp_int);
+			PlayerPrefs.SetInt("Area_" + i + "LevelsUnlocked", levelsUnlocked[i]);
 		
 			for(int j=0; j<Constants.LEVEL_AMOUNT; j++){
-				int _int = levelScores[i,j];
-				
-				PlayerPrefs.SetInt("Area_" + i + "_LevelScore" + j, _int);
+				PlayerPrefs.SetInt("Area_" + i + "_LevelScore" + j, levelScores[i,j]);
 			}
 		}
 		

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class ShowAds : MonoBehaviour {
-	int tim=0;
+	int framesWaited=0;
 	bool StartAds=false;
 	void Start () {
 		PlayerPrefs.SetInt("ShowAdsBool",2);
@@ -10,10 +10,10 @@ public class ShowAds : MonoBehaviour {
 	void Update () {
 		if(StartAds)
 		{
-			tim++;
-			if(tim==10)
+			framesWaited++;
+			if(framesWaited==10)
 			{
-				tim=0;
+				framesWaited=0;
 				StartAds=false;
 				if(PlayerPrefs.GetInt("DisableAds")!=1)
 				{
