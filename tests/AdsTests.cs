@@ -1,4 +1,4 @@
-// Job 16: interstitials (AppLovin, else AdMob), ads at a scene's start, rewarded video and offer
+// Interstitials (AppLovin, else AdMob), ads at a scene's start, rewarded video and offer
 // wall, the house banner against the house-ad server stand-in.
 using System;
 using System.Diagnostics;

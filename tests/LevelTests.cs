@@ -1,4 +1,4 @@
-// Jobs 7 and 8: scene 4 built as the level would hold it, played through the scripts' own Start,
+// Scene 4 built as the level would hold it, played through the scripts' own Start,
 // Update and FixedUpdate after the start scene; the car is driven with the HUD's pedals and wheel.
 using System;
 using System.Collections;

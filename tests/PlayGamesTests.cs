@@ -1,4 +1,4 @@
-// Job 18: GoogleScript with Play Games services switched off (Constants.USE_GOOGLE_SERVICES).
+// GoogleScript with Play Games services switched off (Constants.USE_GOOGLE_SERVICES).
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// Job 17: packs bought through UnibillManager; the billing stand-in answers unpaid, and only this
+// Packs bought through UnibillManager; the billing stand-in answers unpaid, and only this
 // file's own CompletePurchaseForTest calls make a purchase go through.
 using System;
 using System.IO;

@@ -1,4 +1,4 @@
-// Job 15: AudioManager's songs and effects, and the car's sounds (CarAudio).
+// AudioManager's songs and effects, and the car's sounds (CarAudio).
 using UnityEngine;
 using Xunit;
 
