@@ -189,7 +189,7 @@ public class CarCustomization : ScriptableObject {
                                      int selectedWheel, Color wheelColor, int selectedGlass, int selectedNeon,
                                      string licensePlateText) {
         GameObject _car = (GameObject)Object.Instantiate(carPrefab);
-        currentBehaviour = UtilityFunctions.ForceSaveComponent<CustomizeBehaviour>(_car);
+        currentBehaviour = UtilityFunctions.ForceSafeComponent<CustomizeBehaviour>(_car);
         CustomizeCar(true, selectedPaint, selectedDecal, selectedRoofAccesory,
                      selectedWheel, wheelColor, selectedGlass, selectedNeon, licensePlateText);
         return _car;

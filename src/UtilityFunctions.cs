@@ -202,7 +202,7 @@ public class UtilityFunctions
 	/// <summary>
 	/// Logs an error when the component is missing, then adds it anyway.
 	/// </summary>
-	public static C ForceSaveComponent<C> (GameObject parent) where C : Component
+	public static C ForceSafeComponent<C> (GameObject parent) where C : Component
 	{
 		C component = GetSafeComponent<C>(parent);
 		

@@ -17,7 +17,7 @@ public class UtilityTests : EngineTest
 
 		UILabel label = UtilityFunctions.ForceComponent<UILabel>(child);
 		Assert.Same(label, UtilityFunctions.ForceComponent<UILabel>(child));
-		Assert.NotNull(UtilityFunctions.ForceSaveComponent<UISprite>(child));
+		Assert.NotNull(UtilityFunctions.ForceSafeComponent<UISprite>(child));
 		Assert.Contains(Debug.Messages, delegate(string m) { return m.Contains("Expected to find component of type UISprite"); });
 
 		UtilityFunctions.ChangeActiveState(parent, false);
